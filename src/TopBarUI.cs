@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TopBarUI : MonoBehaviour
+{
+    public Text totalCashText;
+
+    void Start()
+    {
+        TotalCashUI();
+    }
+
+    public void TotalCashUI()
+    {
+        totalCashText.text = Constants.GetTotalCash().ToString();
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the input asset's namespace, which Heli imports and does not call.
+namespace InControl
+{
+    internal static class InputAsset { }
+}
