@@ -39,13 +39,12 @@ public class DamageEffectManager : MonoBehaviour
 			// HitSounds must not be empty. Random.Range with ints excludes the upper bound, so any
 			// index can be picked.
 			aSource.PlayOneShot(HitSounds[Random.Range(0, HitSounds.Length)]);
-			// Remaining health is read from the hit object itself, so that object also needs an
-			// EnemyHealth.
-			if (Other.transform.GetComponent<EnemyHealth>().RemainingHealth() <= 0) {
+			// Remaining health is read from the root's EnemyHealth, the one that took the damage.
+			if (Other.transform.root.GetComponent<EnemyHealth>().RemainingHealth() <= 0) {
 				GameObject blastdecal = (GameObject) Instantiate(BlastEffect, contactPoint.point, BlastEffect.transform.rotation);
 				// The enemy is removed 0.12 s later, after the blast effect has been spawned at
 				// the contact.
-				Destroy(Other.gameObject, 0.12f);
+				Destroy(Other.transform.root.gameObject, 0.12f);
 				Destroy(blastdecal, 0.5f);
                 Destroy(createdSpark, 0.2f);
             }

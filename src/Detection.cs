@@ -23,10 +23,18 @@ public class Detection : MonoBehaviour
 		if(Coll.gameObject.tag == "EndPoint")
 		{
 			UIManager uico = FindObjectOfType<UIManager>();
+			uico.LevelComplete();
 			// The end point is disabled so it can trigger only once.
 			Coll.gameObject.SetActive(false);
 		}
 
+		CircleRings ring = Coll.gameObject.GetComponent<CircleRings>();
+		if(ring)
+		{
+			Singleton<GameController>.Instance.scoreManager.AddScore(ring.RingPointsCounter);
+			Singleton<GameController>.Instance.soundController.audioOthers.PlayOneShot(PickUpSound);
+			Coll.gameObject.SetActive(false);
+		}
 	}
 
 	void OnTriggerExit(Collider Coll )

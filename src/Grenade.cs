@@ -25,7 +25,7 @@ public class Grenade : MonoBehaviour
             }
 			if(col.gameObject.transform.tag.Equals("Player"))
 			{
-                col.gameObject.transform.root.SendMessage("TakeDamage", Damage, SendMessageOptions.DontRequireReceiver);
+                col.gameObject.transform.root.SendMessage("Damage", Damage, SendMessageOptions.DontRequireReceiver);
 			}
 
 			// The explosion is detached first so that it survives when the grenade is destroyed.

@@ -69,6 +69,7 @@ public class LevelProperties : MonoBehaviour
         int indexOfVehiclePrefab = Random.Range(0, VehicleEnemies.Length);        
         PlayerVehicle.IndexOfVehicle = Singleton<GameController>.Instance.SelectedVehicle;       
         print("Vehicle Index : " + PlayerVehicle.IndexOfVehicle);        
+        PICTRL.StartVehicle();
     }
 
 
@@ -227,7 +228,7 @@ public class LevelProperties : MonoBehaviour
         int count_outer = 0;
         int totals = VehicleEnemies.Length;
 
-        // Each vehicle entry gets one reachable point; the loop only logs spwaningIndex.
+        // Each vehicle entry gets one reachable point, where its enemy spawns, set up by its type.
         while (count_outer < totalEnemyVehicle)
         {
             NavMeshHit hit;
@@ -245,6 +246,9 @@ public class LevelProperties : MonoBehaviour
 
 
             print("Rolf here Current waypoint : " + VehicleEnemies[count_outer].spwaningIndex);
+            GameObject vehicle = Instantiate(Vehicle_Enemy_Prefab, hit.position, Quaternion.identity) as GameObject;
+            vehicle.name = VehicleEnemies[count_outer].Name;
+            vehicle.GetComponent<EnemyController>().setBehaviour(VehicleEnemies[count_outer].EnemyVehicleType.ToString());
 
             count_outer++;
         }

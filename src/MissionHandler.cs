@@ -50,6 +50,11 @@ public class MissionHandler : MonoBehaviour
 
     public void StartMission()
     {
+        if (Tutorial)
+        {
+            ActiveTutorial();
+            return;
+        }
         ActivatMission(MissionNo, LevelNo);
     }
 

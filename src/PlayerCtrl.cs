@@ -254,7 +254,7 @@ public class PlayerCtrl : MonoBehaviour
         {
             if (myAnim.GetFloat("MeleeType") != currentSpeed)
             {
-                myAnim.SetFloat("MeleeType", 0);
+                myAnim.SetFloat("MeleeType", currentSpeed);
             }
 
             if (myAnim.GetBool("Melee"))
