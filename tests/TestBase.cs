@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -17,5 +18,22 @@ public abstract class TestBase : IDisposable
     public virtual void Dispose()
     {
         Assert.Empty(EngineHost.Errors);
+    }
+
+    /// <summary>The gameplay scene as the main menu leaves it: the GameController, then the level started.</summary>
+    protected static GamePlay StartLevel(Action<GamePlay> beforeStart = null)
+    {
+        Scenes.BuildController();
+        GamePlay g = Scenes.BuildGamePlay();
+        if (beforeStart != null) beforeStart(g);
+        Scenes.Steps(5);
+        return g;
+    }
+
+    protected static PlayerCtrl Hero { get { return Object.FindObjectOfType<PlayerCtrl>(); } }
+
+    protected static int Count(string name)
+    {
+        return EngineHost.Objects.FindAll(go => go.name == name).Count;
     }
 }
