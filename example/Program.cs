@@ -188,7 +188,7 @@ public static class Scenes
     {
         GameObject hero = Prefab("Hero", "FighterPlayer");
         hero.AddComponent<SphereCollider>();
-        Obj("Body", hero, "Player").AddComponent<SphereCollider>();
+        Obj("Player", hero, "Player").AddComponent<SphereCollider>();
         Animator anim = hero.AddComponent<Animator>();
         PlayerCtrl ctrl = hero.AddComponent<PlayerCtrl>();
         ctrl.myAnim = anim;

@@ -11,6 +11,7 @@ public abstract class TestBase : IDisposable
     protected TestBase()
     {
         EngineHost.Reset();
+        UnityEngine.Random.InitState(7);
         IntegrationManager.Instance = new IntegrationManager();
         Scenes.Register();
     }
