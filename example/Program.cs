@@ -32,7 +32,7 @@ public class GamePlay
     public LevelCompleteUI complete;
     public GameOverUI gameOver;
     public CircleRings ring;
-    public GameObject endPoint, heroPrefab, vehicleEnemyPrefab, fighterPrefab, grenadePrefab;
+    public GameObject endPoint, vehicleEnemyPrefab, fighterPrefab, grenadePrefab;
 }
 
 public static class Scenes
@@ -298,7 +298,7 @@ public static class Scenes
         g.input.CGPleasewait = Obj("PleaseWait", ui).AddComponent<CanvasGroup>();
         g.input.FighterCamera = Obj("FighterCamera", null, "MainCamera").AddComponent<Camera>();
         g.joystick = Obj("Joystick", g.input.FighterUI).AddComponent<ETCJoystick>();
-        g.input.MyPlayerObj = g.heroPrefab = Hero(Bullet("PBullet"));
+        g.input.MyPlayerObj = Hero(Bullet("PBullet"));
 
         g.grenadePrefab = Grenade();
         g.vehicleEnemyPrefab = Enemy("VehicleEnemy", g.grenadePrefab, Bullet("EBullet"));
