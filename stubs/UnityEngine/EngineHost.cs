@@ -58,7 +58,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             SceneManager.Advance();
             foreach (Behaviour b in Live())
-                if (b.live && !b.started)
+                if (!b.started)
                 {
                     b.started = true;
                     b.Call("Start");
@@ -106,7 +106,7 @@ namespace UnityEngine
         static void Run(string message)
         {
             foreach (Behaviour b in Live())
-                if (b.live && b.started) b.Call(message);
+                if (b.started) b.Call(message);
         }
 
         internal static void Sync(GameObject go)
@@ -232,12 +232,11 @@ namespace UnityEngine
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
                 return copy;
             }
-            if (type.IsGenericType && value is IEnumerable)
+            if (type.IsGenericType && value is IList)
             {
-                object copy = Activator.CreateInstance(type, value);
-                if (copy is IList list)
-                    for (int i = 0; i < list.Count; i++) list[i] = Remap(list[i], map);
-                return copy;
+                IList list = (IList)Activator.CreateInstance(type, value);
+                for (int i = 0; i < list.Count; i++) list[i] = Remap(list[i], map);
+                return list;
             }
             if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false))
             {

@@ -101,14 +101,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T found = GetComponent<T>();
-            for (int i = 0; found == null && i < transform.childCount; i++)
-                found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
-            return found;
-        }
-
         // Calls the method on every script of this object, private ones too; an error without one.
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -140,7 +132,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             gameObject.SendMessage(methodName, value, options);
@@ -192,8 +183,7 @@ namespace UnityEngine
             MethodInfo m = Find(GetType(), method);
             if (m == null) return false;
             ParameterInfo[] ps = m.GetParameters();
-            object[] args = ps.Length == 0 ? null
-                : new[] { value is IConvertible && ps[0].ParameterType.IsPrimitive ? Convert.ChangeType(value, ps[0].ParameterType) : value };
+            object[] args = ps.Length == 0 ? null : new[] { value };
             try
             {
                 object result = m.Invoke(this, args);
