@@ -206,6 +206,8 @@ public static class Scenes
         GunCS gun = ctrl.gun = gunObj.AddComponent<GunCS>();
         gun.projectileOrigin = Obj("Muzzle", gunObj).transform;
         gun.bulletPrefab = bulletPrefab.GetComponent<BulletCS>();
+        gun.BombPrefab = Prefab("Bomb");
+        gun.CoasterCar = hero.transform;
         gun.Weapons = new GunCS.MyWeaponSystem[3];
         for (int i = 0; i < 3; i++)
             gun.Weapons[i] = new GunCS.MyWeaponSystem { _Name = "Weapon" + i, Weapon = Obj("Weapon" + i, gunObj), _ShootInterval = 0.2f, _BulletCount = 10, _BulletCapacity = 30 };

@@ -224,6 +224,9 @@ public class GunCS : MonoBehaviour
                         b.Init(this);
                 }
 
+                if (!unlimitedAmmo)
+                    bulletCount--;
+
                 // If the audio source is set, play the shooting audio clip
                 if (audioSource != null && shotSound != null)
                 {

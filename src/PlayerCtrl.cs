@@ -92,10 +92,8 @@ public class PlayerCtrl : MonoBehaviour
 
         }
 
-        // Death triggers only below zero, so health landing at exactly 0 leaves the hero alive.
-        // Damage after death still reaches here with health already 0, so PlayerDead is not
-        // repeated.
-        if (totalHealth < 0)
+        // isDead makes the death happen once, and later hits do not start it again.
+        if (totalHealth <= 0 && !isDead)
         {
             totalHealth = 0;
             isDead = true;

@@ -441,6 +441,7 @@ public class PlayerInputCtrl : MonoBehaviour
 
     public void reloading()
     {
+        MyPlayer.gun.Reload();
     }
     public void evading()
     {
@@ -461,6 +462,7 @@ public class PlayerInputCtrl : MonoBehaviour
     }
     public void bomb()
     {
+        MyPlayer.gun.FireBomb();
     }
     public void kick(bool k)
     {

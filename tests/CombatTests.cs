@@ -21,27 +21,30 @@ public class CombatTests : TestBase
     }
 
     [Fact]
-    public void TheGunFiresAtItsIntervalWhileHeldAndClicksWhenEmpty()
+    public void TheGunSpendsARoundAtEachIntervalWhileHeldAndClicksWhenEmpty()
     {
         GunCS gun = Gun();
         Assert.Equal(12, gun.bulletCount);
+        gun.bulletCount = 3;
         gun.SetTriggerState(true);
         Assert.Equal(1, Count("PBullet"));
+        Assert.Equal(2, gun.bulletCount);
         Scenes.Steps(8);
         Assert.Equal(1, Count("PBullet"));
         Scenes.Steps(2);
         Assert.Equal(2, Count("PBullet"));
         gun.SetTriggerState(false);
         Input.SetKey(KeyCode.F, true);
-        Scenes.Steps(10);
+        Scenes.Steps(20);
         Assert.Equal(3, Count("PBullet"));
-        Input.SetKey(KeyCode.F, false);
-
-        Scenes.Steps(10);
-        gun.bulletCount = 0;
-        gun.FireBullet();
-        Assert.Equal(3, Count("PBullet"));
+        Assert.Equal(0, gun.bulletCount);
         Assert.Equal("empty", gun.GetComponent<AudioSource>().lastPlayed.name);
+
+        gun.unlimitedAmmo = true;
+        Scenes.Steps(10);
+        Input.SetKey(KeyCode.F, false);
+        Assert.Equal(4, Count("PBullet"));
+        Assert.Equal(0, gun.bulletCount);
     }
 
     [Fact]

@@ -58,9 +58,19 @@ public class PlayerTests : TestBase
     }
 
     [Fact]
-    public void ShootingPunchingAndKickingLockTheJoystick()
+    public void ShootingPunchingAndKickingLockTheJoystickAndReloadAndBombUseTheGun()
     {
         GamePlay g = StartLevel();
+        GunCS gun = Hero.gun;
+        int reserve = gun.bulletCapacity - gun.bulletCount;
+        g.input.reloading();
+        Assert.Equal(reserve, gun.bulletCapacity);
+        Assert.Equal(reserve, gun.bulletCount);
+        Scenes.Steps(50);
+        g.input.bomb();
+        Assert.Equal(9, gun.BombCapacity);
+        Assert.Equal(1, Count("Bomb"));
+
         g.input.punch(true);
         Assert.False(g.joystick.axisY.enable);
         Assert.True(Hero.myAnim.GetBool("Punch"));
@@ -155,17 +165,19 @@ public class PlayerTests : TestBase
     }
 
     [Fact]
-    public void DamageFillsTheBarAndDeathBelowZeroFailsTheLevel()
+    public void DamageFillsTheBarAndDeathAtZeroComesOnceAndFailsTheLevel()
     {
         GamePlay g = StartLevel();
         PlayerCtrl hero = Hero;
         hero.Damage(30);
         Assert.Equal(0.7f, hero.HealthBarImage.fillAmount, 4);
-        hero.Damage(70);
         Assert.False(hero.getDeathInfo());
-        hero.Damage(1);
+        hero.Damage(70);
         Assert.True(hero.getDeathInfo());
         Assert.True(hero.myAnim.GetBool("Death"));
+        hero.myAnim.ResetTrigger("Death");
+        hero.Damage(5);
+        Assert.False(hero.myAnim.GetBool("Death"));
         Scenes.Steps(45);
         Assert.True(hero.GetComponent<EnemyLocator>().healthBar == null);
         Assert.False(g.gameOver.gameObject.activeSelf);
