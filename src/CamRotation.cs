@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Only holds orbit settings. Start and Update are empty, so these fields have no effect here.
+/// Orbits center about axis, closing in on the radius each frame.
 /// </summary>
 public class CamRotation : MonoBehaviour 
 {
@@ -19,6 +19,8 @@ public class CamRotation : MonoBehaviour
 
 	void Update () 
 	{
-
+		transform.RotateAround(center.position, axis, rotationSpeed * Time.deltaTime);
+		desiredPosition = (transform.position - center.position).normalized * radius + center.position;
+		transform.position = Vector3.MoveTowards(transform.position, desiredPosition, Time.deltaTime * radiusSpeed);
 	}
 }

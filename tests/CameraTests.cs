@@ -86,8 +86,12 @@ public class CameraTests : TestBase
     }
 
     [Fact]
-    public void SmallPartsFaceTheirTargetResetRotationAndGiveTheirPose()
+    public void SmallPartsFaceTheirTargetResetRotationGiveTheirPoseAndOrbit()
     {
+        CamRotation orbit = Scenes.Obj("Orbit").AddComponent<CamRotation>();
+        orbit.center = Scenes.Obj("Center").transform;
+        orbit.center.position = new Vector3(0, 1, 0);
+        orbit.transform.position = new Vector3(5, 1, 0);
         GameObject bar = Scenes.Obj("Bar");
         FollowSlider follow = bar.AddComponent<FollowSlider>();
         follow.target = Scenes.Obj("Camera").transform;
@@ -108,5 +112,11 @@ public class CameraTests : TestBase
         Assert.Equal(2f, exit.getLocalPosition().z);
         Assert.Equal(90f, exit.getRotation().eulerAngles.y, 2);
         Assert.Equal(0f, exit.getLocalRotation().eulerAngles.y);
+
+        Assert.Equal(4.99f, Vector3.Distance(orbit.transform.position, orbit.center.position), 4);
+        Assert.Equal(-1.6f, (float)System.Math.Atan2(orbit.transform.position.z, orbit.transform.position.x) * 57.29578f, 3);
+        Scenes.Steps(400);
+        Assert.Equal(2f, Vector3.Distance(orbit.transform.position, orbit.center.position), 4);
+        Assert.Equal(1f, orbit.transform.position.y, 4);
     }
 }

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+        public Vector3 normalized { get { float m = magnitude; return m == 0f ? zero : this / m; } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -52,6 +53,12 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z)
         {
             return Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
+        }
+
+        internal static Quaternion AngleAxis(float degrees, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            return Axis(n.x, n.y, n.z, degrees);
         }
 
         static Quaternion Axis(float ax, float ay, float az, float degrees)

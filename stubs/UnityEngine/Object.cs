@@ -304,6 +304,13 @@ namespace UnityEngine
             EngineHost.Sync(gameObject);
         }
 
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
         public void LookAt(Transform target)
         {
             rotation = Quaternion.LookRotation(target.position - position);
