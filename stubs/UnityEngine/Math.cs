@@ -114,7 +114,7 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward)
         {
             if (forward.magnitude < 1e-6f) return identity;
-            Vector3 f = forward / forward.magnitude;
+            Vector3 f = forward.normalized;
             Vector3 r = Vector3.Cross(Vector3.up, f);
             r = r.magnitude < 1e-6f ? new Vector3(1, 0, 0) : r / r.magnitude;
             Vector3 u = Vector3.Cross(f, r);
