@@ -60,11 +60,11 @@ public class CameraCustomControls : MonoBehaviour
 			// distanceMax.
 			distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, distanceMin, distanceMax);
 			
-			// If something blocks the view of the target, the camera pulls in by the hit distance.
+			// If something blocks the view of the target, the camera pulls in to the hit distance.
 			// Otherwise it backs out by 1 each frame, and the next frame's clamp caps it.
 			if (Physics.Linecast(target.position, transform.position, out hit))
 			{
-				distance -=  hit.distance;
+				distance =  hit.distance;
 				
 				print ("This nis");
 

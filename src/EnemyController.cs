@@ -88,7 +88,7 @@ public class EnemyController : MonoBehaviour
             {
                 Player = FindObjectOfType<PlayerController>().gameObject;
             }
-            else
+            else if (FindObjectOfType<PlayerCtrl>())
             {
                 Player = FindObjectOfType<PlayerCtrl>().gameObject;
             }
@@ -279,8 +279,8 @@ public class EnemyController : MonoBehaviour
         if (!isDead)
         {
             currentHealth -= amount;
-            // The fraction assumes a maximum of 100; for example, 70 health gives a bar at 0.7.
-            float calculateHealth = currentHealth / 100f;
+            // The fraction is of startingHealth; for example, 70 of 100 gives a bar at 0.7.
+            float calculateHealth = currentHealth / (float)startingHealth;
             GetComponent<EnemyLocator>().updateBarValue(calculateHealth);
         }
         // isDead makes the death sound and the bar removal happen once, and later hits are

@@ -163,10 +163,7 @@ public class GunCS : MonoBehaviour
     // Reload Gun
     public void Reload()
     {
-        // Capacity acts as the reserve. The rounds still loaded are taken out of it first.
-        bulletCapacity = bulletCapacity - bulletCount;
-
-
+        // Capacity is the magazine size, and a reload fills the magazine up to it.
         if (bulletCapacity >= bulletCount)
         {
 
@@ -178,7 +175,7 @@ public class GunCS : MonoBehaviour
         }
 
         // This final assignment sets the loaded count. For example, a capacity of 25 with 12
-        // loaded gives 13 in reserve and 13 loaded.
+        // loaded gives 25 loaded.
         bulletCount = bulletCapacity;
 
 

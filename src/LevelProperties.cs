@@ -45,7 +45,7 @@ public class LevelProperties : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarts fighter spawning from the top; any spawn coroutine already running on this
+    /// Spawns the fighters that are not spawned yet; any spawn coroutine already running on this
     /// component is stopped first.
     /// </summary>
     public void spawnFightersNow()
@@ -146,9 +146,13 @@ public class LevelProperties : MonoBehaviour
 
         path = new NavMeshPath();
         int count_outer = 0;
-        // Local copy so the loop ends without changing totalFighters, which getTotalEnemies still
-        // reports.
-        int tFighters = totalFighters;
+        // Counts what FighterEnemies still holds, so a later call spawns only the rest and
+        // totalFighters, which getTotalEnemies still reports, stays as it is.
+        int tFighters = 0;
+        for (int index = 0; index < FighterEnemies.Length; index++)
+        {
+            tFighters += FighterEnemies[index].Count;
+        }
 
 
         while (tFighters > 0)
@@ -174,8 +178,7 @@ public class LevelProperties : MonoBehaviour
 
 
 
-            // An entry with Count 0 is not skipped, so it stalls the loop; every entry before the
-            // last needs a positive Count.
+            // An entry with Count 0, such as one a previous call used up, is passed over.
             if (FighterEnemies[count_outer].Count > 0)
             {
                 GameObject fighter = Instantiate(Fighter_Enemy_Prefab, hit.position,
@@ -209,6 +212,10 @@ public class LevelProperties : MonoBehaviour
                 {
                     tFighters = 0;
                 }
+            }
+            else
+            {
+                count_outer++;
             }
 
         }

@@ -116,12 +116,15 @@ public class MissileScreenUI : MonoBehaviour {
         switch (id)
         {
             case 1:
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0;
-                // BeginFade returns its duration, and the panel switch waits for the full fade.
-                float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                if (Singleton<GameController>.Instance.soundController != null)
+                {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0;
+                    // BeginFade returns its duration, and the panel switch waits for the full fade.
+                    float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
 
                 uiHandler.missileScreenUI.SetActive(false);
                 uiHandler.vehicleSelectionPanel.SetActive(true);

@@ -88,6 +88,7 @@ public class MissionHandler : MonoBehaviour
                     if (b == lvl)
                     {
                         Missions[a].MissionGame.SetActive(true);
+                        Missions[a].ActiveObjects.SetActive(true);
 
                         Missions[a].Levels[b].LevelGame.SetActive(true);
 

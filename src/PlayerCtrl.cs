@@ -202,7 +202,10 @@ public class PlayerCtrl : MonoBehaviour
             myAnim.Rebind();
         }
         
-        HealthBar.DestroyHealthBar();
+        if (HealthBar)
+        {
+            HealthBar.DestroyHealthBar();
+        }
         Destroy(gameObject);
     }
 

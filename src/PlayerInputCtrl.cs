@@ -134,13 +134,11 @@ public class PlayerInputCtrl : MonoBehaviour
     public void ChangePlayerCTRL()
     {
         print("Change Controller..........");
-        // This runs before the state check, so any pending connect coroutine is stopped even when
-        // the call then returns early.
-        StopAllCoroutines();
 
         // Disconnected means a connect is in progress, and switching is refused until it finishes.
         if (PlayerState == State.Disconnected)
             return;
+        StopAllCoroutines();
 
         print("Change Controller..........");
 
@@ -194,12 +192,12 @@ public class PlayerInputCtrl : MonoBehaviour
 
     public void StartFighter(Transform spawnPoint)
     {
-        StopAllCoroutines();
         if (PlayerState == State.Disconnected)
         {
             Debug.Log("PlayerState Disconnected ");
             return;
         }
+        StopAllCoroutines();
 
 
         print("Change Controller..........");
@@ -230,9 +228,9 @@ public class PlayerInputCtrl : MonoBehaviour
 
     public void StartVehicle()
     {
-        StopAllCoroutines();
         if (PlayerState == State.Disconnected)
             return;
+        StopAllCoroutines();
 
 
         print("Change Controller..........");

@@ -196,9 +196,9 @@ public class VehicleSelection : MonoBehaviour
     public void PlayBtnPressed()
     {
         StartCoroutine(waitforSound(2));
-        IntegrationManager.Instance.LogEvent("RobotSelection Play Button", "Click", "True");
         if (IntegrationManager.Instance != null)
         {
+            IntegrationManager.Instance.LogEvent("RobotSelection Play Button", "Click", "True");
             IntegrationManager.Instance.HideBanner();
         }
     }
@@ -217,14 +217,17 @@ public class VehicleSelection : MonoBehaviour
         switch (id)
         {
             case 1:
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0;
+                if (Singleton<GameController>.Instance.soundController != null)
+                {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0;
    
-                 // Alpha is reset to 0 first so each fade starts clear; the panels swap only after
-                 // the returned fade time has passed.
-                 float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                 yield return new WaitForSeconds(fadeTime);
-                 Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                    // Alpha is reset to 0 first so each fade starts clear; the panels swap only after
+                    // the returned fade time has passed.
+                    float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
                 uiHandler.vehicleSelectionPanel.SetActive(false);
                 uiHandler.missionSelectionPanel.SetActive(true);
                 uiHandler.backVehicleScreenBtn.SetActive(false);
@@ -233,12 +236,15 @@ public class VehicleSelection : MonoBehaviour
                 Resources.UnloadUnusedAssets();
                 break;
             case 2:
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0;
+                if (Singleton<GameController>.Instance.soundController != null)
+                {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0;
    
-                float fadeTime2 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime2);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                    float fadeTime2 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime2);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
                 uiHandler.vehicleSelectionPanel.SetActive(false);
                 uiHandler.missileScreenUI.SetActive(true);
                 uiHandler.backVehicleScreenBtn.SetActive(false);

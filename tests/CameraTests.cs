@@ -64,7 +64,7 @@ public class CameraTests : TestBase
         wall.AddComponent<SphereCollider>();
         Scenes.Activate();
         EngineHost.Step();
-        Assert.Equal(-0.5f, orbit.distance, 3);
+        Assert.Equal(4.5f, orbit.distance, 3);
     }
 
     [Fact]

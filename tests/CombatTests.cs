@@ -52,8 +52,9 @@ public class CombatTests : TestBase
     {
         GunCS gun = Gun();
         gun.Reload();
-        Assert.Equal(13, gun.bulletCapacity);
-        Assert.Equal(13, gun.bulletCount);
+        gun.Reload();
+        Assert.Equal(25, gun.bulletCapacity);
+        Assert.Equal(25, gun.bulletCount);
 
         gun.Weapons = new[] { new GunCS.MyWeaponSystem { Weapon = Scenes.Obj("W0", gun.gameObject) }, new GunCS.MyWeaponSystem { Weapon = Scenes.Obj("W1", gun.gameObject, "Untagged", false), _BulletCount = 7, _ShootInterval = 1f } };
         gun.SelectWeapon(1);
@@ -153,17 +154,12 @@ public class CombatTests : TestBase
     }
 
     [Fact]
-    public void AGrenadeHurtsPlayersInRangeAndExplodesUnlessAnEnemyComesFirst()
+    public void AGrenadeHurtsPlayersInRangeAndExplodesUnlessAnEnemyIsInRange()
     {
-        GameObject enemy = null;
         GamePlay g = StartLevel(p =>
         {
             p.level.VehicleEnemies = new LevelProperties.EnemyVehicles[0];
             p.level.FighterEnemies = new LevelProperties.EnemyFighters[0];
-            enemy = Scenes.Obj("Enemy", null, "Enemy");
-            enemy.AddComponent<SphereCollider>();
-            Scenes.Activate();
-            enemy.SetActive(false);
         });
         Grenade grenade = Object.Instantiate(g.grenadePrefab, new Vector3(3, 0, 0), Quaternion.identity).GetComponent<Grenade>();
         GameObject blast = grenade.explosionObj;
@@ -176,9 +172,13 @@ public class CombatTests : TestBase
         Assert.False(grenade);
         Assert.True(blast);
 
-        enemy.SetActive(true);
-        Object.Instantiate(g.grenadePrefab, new Vector3(2, 0, 0), Quaternion.identity).SendMessage("OnCollisionEnter", null);
+        Scenes.Obj("Enemy", null, "Enemy").AddComponent<SphereCollider>();
+        Scenes.Activate();
+        grenade = Object.Instantiate(g.grenadePrefab, new Vector3(2, 0, 0), Quaternion.identity).GetComponent<Grenade>();
+        grenade.SendMessage("OnCollisionEnter", null);
+        grenade.SendMessage("OnCollisionEnter", null);
         Assert.Equal(90f, Hero.totalHealth);
+        Assert.False(grenade.explosionObj.GetComponent<Detonator>().enabled);
     }
 
     static DamageEffectManager Missile(out GameObject enemy, string tag)

@@ -23,8 +23,10 @@ public class LevelTests : TestBase
         second.DeactiveObjects = Scenes.Obj("D", second.MissionGame);
         second.Levels = new[] { Plain("M2Level1") };
         g.missions.Missions = new[] { first, second };
+        first.ActiveObjects.SetActive(false);
         EngineHost.Step();
         Assert.True(first.MissionGame.activeSelf);
+        Assert.True(first.ActiveObjects.activeSelf);
         Assert.True(first.Levels[1].LevelGame.activeInHierarchy);
         Assert.True(first.Levels[1].ActiveObjects.activeInHierarchy);
         Assert.False(first.Levels[1].DeactiveObjects.activeSelf);
@@ -56,6 +58,9 @@ public class LevelTests : TestBase
         Scenes.Steps(5);
         Assert.Equal(1, Count("Gunner"));
         Assert.Equal(0, Count("Fighter"));
+        g.tutorial.spawnFightersNow();
+        EngineHost.Step();
+        Assert.Equal(1, Count("Fighter"));
         g.tutorial.spawnFightersNow();
         Scenes.Steps(5);
         Assert.Equal(2, Count("Fighter"));
@@ -101,6 +106,7 @@ public class LevelTests : TestBase
         Assert.Equal(PlayerInputCtrl.State.Disconnected, g.input.PlayerState);
         Assert.True(g.input.VehicleUI.activeSelf);
         Assert.Equal(3, g.level.PlayerVehicle.IndexOfVehicle);
+        Scenes.Steps(60);
         GameObject car = Scenes.Obj("Car", null, "VehiclePlayer");
         car.AddComponent<PlayerController>();
         Scenes.Obj("Exit", car).AddComponent<PlayerVehicleSpawnPoint>();
@@ -110,6 +116,8 @@ public class LevelTests : TestBase
         Assert.Equal(PlayerInputCtrl.State.Connected, g.input.PlayerState);
         Assert.NotNull(g.input.SpawnPoint);
         Assert.Null(Hero);
+        Scenes.Steps(60);
+        Assert.Same(car, Scenes.Named("Gunner").GetComponent<EnemyController>().Player);
     }
 
     [Fact]

@@ -62,10 +62,10 @@ public class PlayerTests : TestBase
     {
         GamePlay g = StartLevel();
         GunCS gun = Hero.gun;
-        int reserve = gun.bulletCapacity - gun.bulletCount;
+        int capacity = gun.bulletCapacity;
         g.input.reloading();
-        Assert.Equal(reserve, gun.bulletCapacity);
-        Assert.Equal(reserve, gun.bulletCount);
+        Assert.Equal(capacity, gun.bulletCapacity);
+        Assert.Equal(capacity, gun.bulletCount);
         Scenes.Steps(50);
         g.input.bomb();
         Assert.Equal(9, gun.BombCapacity);
@@ -145,8 +145,12 @@ public class PlayerTests : TestBase
         EngineHost.Step();
         g.input.ChangePlayerCTRL();
         Scenes.Steps(2);
-        Assert.Equal(PlayerInputCtrl.State.Disconnected, g.input.PlayerState);
         Assert.Equal(PlayerInputCtrl.CTRL.NONE, g.input.PlayerType);
+        Scenes.Obj("Car").AddComponent<PlayerController>();
+        Scenes.Activate();
+        Scenes.Steps(2);
+        Assert.Equal(PlayerInputCtrl.State.Connected, g.input.PlayerState);
+        Assert.Equal(PlayerInputCtrl.CTRL.Vehicle, g.input.PlayerType);
         Assert.Null(Hero);
     }
 

@@ -46,6 +46,13 @@ public class VehicleSelectionTests : TestBase
         Assert.True(m.ui.missileScreenUI.activeSelf);
         Assert.True(m.ui.backMissileScreenBtn.activeSelf);
         Assert.Contains("banner hidden", IntegrationManager.Instance.Log);
+
+        m.ui.missileScreenUI.SetActive(false);
+        IntegrationManager.Instance = null;
+        m.game.soundController = null;
+        m.heroes.PlayBtnPressed();
+        Scenes.Steps(5);
+        Assert.True(m.ui.missileScreenUI.activeSelf);
     }
 
     [Fact]
