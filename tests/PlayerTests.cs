@@ -145,6 +145,7 @@ public class PlayerTests : TestBase
         EngineHost.Step();
         g.input.ChangePlayerCTRL();
         Scenes.Steps(2);
+        Assert.Equal(PlayerInputCtrl.State.Disconnected, g.input.PlayerState);
         Assert.Equal(PlayerInputCtrl.CTRL.NONE, g.input.PlayerType);
         Scenes.Obj("Car").AddComponent<PlayerController>();
         Scenes.Activate();
